@@ -14,6 +14,12 @@ public class MainMenuController : MonoBehaviour
     [SerializeField]
     private Animator transition;
 
+    //When the menu starts, the volume saved the last time is applied and displayed, else the volume stays as it is
+    private void Start()
+    {
+        SetValue(PlayerPrefs.GetFloat("masterVolume", AudioListener.volume));
+    }
+
     //When the player moves the volumeSlider, this function will change the value to the slider value, and it's display on the volumeText
     public void SetValue(float volume)
     {

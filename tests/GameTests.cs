@@ -80,18 +80,22 @@ public class GameTests
     public void VolumeSliderSetsAndShowsTheVolume()
     {
         Start("MainMenu");
+        Assert.Equal("1.0", Text("Volume Text"));
         Command("click SetValue 0.4");
         Assert.Equal(0.4f, AudioListener.volume);
         Assert.Equal("0.4", Text("Volume Text"));
     }
 
     [Fact]
-    public void VolumeSaveStoresTheVolume()
+    public void SavedVolumeIsAppliedWhenTheGameStartsAgain()
     {
         Start("MainMenu");
         Command("click SetValue 0.3");
         Command("click VolumeSave");
-        Assert.Equal(0.3f, PlayerPrefs.GetFloat("masterVolume"));
+        AudioListener.volume = 1;
+        Start("MainMenu");
+        Assert.Equal(0.3f, AudioListener.volume);
+        Assert.Equal("0.3", Text("Volume Text"));
     }
 
     [Fact]

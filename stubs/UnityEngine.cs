@@ -342,43 +342,41 @@ namespace UnityEngine
         }
     }
 
-    //Kept in a file in the working folder, so that the values survive a restart
+    //Kept in a file in the working folder, so that the values survive a restart; the file is read once, as Unity keeps
+    //them in memory, and each change is written back
     public static class PlayerPrefs
     {
         private const string file = "PlayerPrefs.txt";
+        private static Dictionary<string, float> prefs;
 
-        private static Dictionary<string, float> Load()
-        {
-            return !File.Exists(file) ? new Dictionary<string, float>() : File.ReadAllLines(file).Select(line => line.Split('='))
-                .ToDictionary(pair => pair[0], pair => float.Parse(pair[1], CultureInfo.InvariantCulture));
-        }
+        private static Dictionary<string, float> Prefs => prefs ??= !File.Exists(file) ? new Dictionary<string, float>()
+            : File.ReadAllLines(file).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => float.Parse(pair[1], CultureInfo.InvariantCulture));
 
-        private static void Save(Dictionary<string, float> prefs)
+        private static void Save()
         {
-            File.WriteAllLines(file, prefs.Select(pair => pair.Key + "=" + pair.Value.ToString(CultureInfo.InvariantCulture)));
+            File.WriteAllLines(file, Prefs.Select(pair => pair.Key + "=" + pair.Value.ToString(CultureInfo.InvariantCulture)));
         }
 
         public static float GetFloat(string key, float defaultValue = 0)
         {
-            return Load().TryGetValue(key, out float value) ? value : defaultValue;
+            return Prefs.TryGetValue(key, out float value) ? value : defaultValue;
         }
 
         public static void SetFloat(string key, float value)
         {
-            Dictionary<string, float> prefs = Load();
-            prefs[key] = value;
-            Save(prefs);
+            Prefs[key] = value;
+            Save();
         }
 
         public static void DeleteKey(string key)
         {
-            Dictionary<string, float> prefs = Load();
-            prefs.Remove(key);
-            Save(prefs);
+            Prefs.Remove(key);
+            Save();
         }
 
         public static void DeleteAll()
         {
+            prefs = new Dictionary<string, float>();
             File.Delete(file);
         }
     }

@@ -107,10 +107,11 @@ public class DragAndDrop : MonoBehaviour
         wasOnMouse = false;
     }
 
-    //This IEnumerator activate every time the script is Started, it will activate the canDrag to false if the game has ended
+    //This IEnumerator activate every time the script is Started, it will activate the canDrag to false if the game has ended,
+    //counted from the level's start so a character spawned later is locked at the same time
     IEnumerator GameEnded()
     {
-        yield return new WaitForSeconds(61);
+        yield return new WaitForSeconds(61 - Time.timeSinceLevelLoad);
         canDrag = false;
     }
 }

@@ -19,7 +19,9 @@ namespace UnityEngine
         internal static readonly List<GameObject> destroying = new List<GameObject>();
         private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         private static readonly List<(MonoBehaviour owner, IEnumerator routine, double at)> coroutines = new List<(MonoBehaviour, IEnumerator, double)>();
-        private static double now;
+        internal static double now;
+        //When the loaded scene was built
+        internal static double loaded;
         private static GameObject pressed;
         private static bool wasHeld;
 
@@ -38,6 +40,7 @@ namespace UnityEngine
             objects.Clear();
             coroutines.Clear();
             pressed = null;
+            loaded = now;
             scene = name;
             builders[name]();
             foreach (GameObject o in objects.ToList())

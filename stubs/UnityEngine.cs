@@ -223,6 +223,7 @@ namespace UnityEngine
     {
         //The loop's fixed step
         public static float deltaTime => 0.02f;
+        public static float timeSinceLevelLoad => (float)(Engine.now - Engine.loaded);
     }
 
     public enum KeyCode

@@ -220,11 +220,16 @@ public class GameTests
     public void NoDraggingAfterSixtyOneSeconds()
     {
         Start("Level");
-        Command("wait 61");
-        GameObject person = People()[0];
-        Vector3 start = person.transform.position;
-        Drag(person, 3, -1);
-        Assert.Equal(start, person.transform.position);
+        //One spawned during the round is locked at the same time as those from the start
+        Command("wait 30");
+        GameObject late = Person(1);
+        Command("wait 31");
+        foreach (GameObject person in new[] { People()[0], late })
+        {
+            Vector3 start = person.transform.position;
+            Drag(person, 3, -1);
+            Assert.Equal(start, person.transform.position);
+        }
     }
 
     [Fact]

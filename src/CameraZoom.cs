@@ -45,7 +45,7 @@ public class CameraZoom : MonoBehaviour
         //This will configure the box collider height and width based from the current camera orthographic size and
         //the ratio of the current width and height
         sizeY = cam.orthographicSize * 2f;
-        ratio = (float)Screen.width / (float)Screen.height;
+        ratio = (float)Screen.width / Screen.height;
         sizeX = sizeY * ratio;
         camBox.size = new Vector2(sizeX, sizeY);
     }

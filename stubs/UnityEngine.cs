@@ -17,7 +17,7 @@ namespace UnityEngine
         //As in Unity, an object is false when it is null or destroyed
         public static implicit operator bool(Object o)
         {
-            return (object)o != null && !o.destroyed;
+            return o != null && !o.destroyed;
         }
 
         //The object goes at the end of the frame

@@ -6,7 +6,8 @@ using System.Text;
 using UnityEngine;
 using TMPro;
 
-//The start: it does Unity's part, loading the main menu, turning each typed command into input and printing the screen
+//Plays the game from the console: it does Unity's part, loading the main menu, turning each typed command into input
+//and printing the screen
 Scenes.Register();
 Engine.Load("MainMenu");
 Engine.Frame();

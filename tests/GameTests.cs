@@ -7,7 +7,7 @@ using Xunit;
 //The engine's state is static, so the tests run one at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-//Each job of the game through the example's scenes and the stand-in's loop, then the rules they rest on
+//What the game does, through the example's scenes and the stand-in's loop, then the rules they rest on
 public class GameTests
 {
     public GameTests()
